@@ -55,7 +55,7 @@ namespace Tests
         }
 
         [Fact]
-        public void MissingStore_CountsZeroKeepsTheListAndIsNotCreated()
+        public void MissingStore_CountsZeroFailsTheScanKeepsTheListAndIsNotCreated()
         {
             using (var profile = new TestProfile().WithCookies("Cookies", "a.test", "sid"))
             {
@@ -65,7 +65,7 @@ namespace Tests
                 File.Delete(store);
 
                 Assert.Equal(0, scanner.GetCountBeforeScan());
-                Assert.True(scanner.Analyse());
+                Assert.False(scanner.Analyse());
                 Assert.Equal(1, scanner.Count);
                 Assert.False(File.Exists(store));
             }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using PrivacyMaster.Engine;
 using Util.Browser;
 using Xunit;
@@ -36,6 +37,11 @@ namespace Tests
                 Assert.True(scanner.Analyse());
 
                 Assert.Equal(new[] { "https://a.test/ ann", "https://b.test/ bob", "https://c.test/ cy" }, told);
+                Assert.Equal(3, scanner.Count);
+
+                // A store that can't be read fails the scan and keeps the list.
+                File.Delete(Path.Combine(profile.Folder, "Login Data"));
+                Assert.False(scanner.Analyse());
                 Assert.Equal(3, scanner.Count);
             }
         }

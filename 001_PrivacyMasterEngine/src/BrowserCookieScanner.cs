@@ -37,11 +37,12 @@ namespace PrivacyMaster.Engine
 			try
 			{
 				// The out argument replaces the Cookies list. If this throws, the previous list
-				// stays and ok remains true.
+				// stays and the scan is reported as failed.
 				ok = Browser.GetCookies(out Cookies);
 			}
 			catch (Exception ex)
 			{
+				ok = false;
 				Logger.Write("Exception: ", ex.Message);
 			}
 			

@@ -53,11 +53,12 @@ namespace PrivacyMaster.Engine
             try
             {
                 // Replaces the list with the one the browser returns; if the call throws, the old
-                // list stays and the result is still reported as success.
+                // list stays and the scan is reported as failed.
                 bOk = Browser.GetLogins(out Logins);
             }
             catch (Exception ex)
             {
+                bOk = false;
                 Logger.Write($"Browser login scanner {Browser}", ex.Message);
             }
             Helper.WriteLog($"Analysed {Browser} logins, got {Count} from Private scan");
