@@ -8,7 +8,7 @@ namespace Tests
 {
     public class CookieScannerTests
     {
-        private static ChromiumCookieScanner Scanner(TestProfile profile)
+        internal static ChromiumCookieScanner Scanner(TestProfile profile)
         {
             return new ChromiumCookieScanner(new Browser("Chromium", profile.Folder));
         }

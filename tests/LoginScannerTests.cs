@@ -106,7 +106,7 @@ namespace Tests
             using (var profile = ThreeLogins().WithCookies("Cookies", "a.test", "sid"))
             {
                 var logins = Scanner(profile);
-                var cookies = new ChromiumCookieScanner(new Browser("Chromium", profile.Folder));
+                var cookies = CookieScannerTests.Scanner(profile);
                 logins.Analyse();
                 cookies.Analyse();
 
