@@ -17,12 +17,4 @@ internal static class ResourceNameResolver
     {
         return number.ToString(CultureInfo.InvariantCulture);
     }
-
-    /// <summary>
-    /// The same as Resolve, under the name that ImageResources calls
-    /// </summary>
-    internal static string bdp(int number)
-    {
-        return Resolve(number);
-    }
 }

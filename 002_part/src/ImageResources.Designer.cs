@@ -18,7 +18,7 @@ internal sealed class ImageResources {
     /// </summary>
     internal static global::System.Resources.ResourceManager GetResourceManager() {
         if (object.ReferenceEquals(resourceMan, null)) {
-            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(ResourceNameResolver.bdp(-1356445163), typeof(ImageResources).Assembly);
+            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(ResourceNameResolver.Resolve(-1356445163), typeof(ImageResources).Assembly);
             resourceMan = temp;
         }
         return resourceMan;
@@ -40,7 +40,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap001() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444676), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444676), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -48,7 +48,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap002() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444701), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444701), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -56,7 +56,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap003() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444694), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444694), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -64,7 +64,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap004() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444720), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444720), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -72,7 +72,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap005() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444729), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444729), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -80,7 +80,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap006() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444722), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444722), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -88,7 +88,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap007() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444747), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444747), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -96,7 +96,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap008() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444740), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444740), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -104,7 +104,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap009() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444765), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444765), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -112,7 +112,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap010() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444782), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444782), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -120,7 +120,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap011() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444800), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444800), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -128,7 +128,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap012() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444802), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444802), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -136,7 +136,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap013() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444818), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444818), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -144,7 +144,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap014() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444833), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444833), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -152,7 +152,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap015() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444849), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444849), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -160,7 +160,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap016() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444866), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444866), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -168,7 +168,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap017() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444882), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444882), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -176,7 +176,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap018() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444899), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444899), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -184,7 +184,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap019() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444917), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444917), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -192,7 +192,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap020() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445445), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445445), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -200,7 +200,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap021() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445462), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445462), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -208,7 +208,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap022() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445480), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445480), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -216,7 +216,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap023() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445495), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445495), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -224,7 +224,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap024() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445511), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445511), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -232,7 +232,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap025() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445528), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445528), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -240,7 +240,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap026() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445562), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445562), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -248,7 +248,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap027() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445577), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445577), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -256,7 +256,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap028() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445593), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445593), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -264,7 +264,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap029() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445610), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445610), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -272,7 +272,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap030() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445625), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445625), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -280,7 +280,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap031() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445641), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445641), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -288,7 +288,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap032() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445658), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445658), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -296,7 +296,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap033() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445673), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445673), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -304,7 +304,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap034() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445689), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445689), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -312,7 +312,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap035() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445194), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445194), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -320,7 +320,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap036() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445209), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445209), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -328,7 +328,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap037() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445225), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445225), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -336,7 +336,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap038() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445242), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445242), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -344,7 +344,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap039() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445257), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445257), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -352,7 +352,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap040() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445273), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445273), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -360,7 +360,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap041() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445290), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445290), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -368,7 +368,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap042() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445305), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445305), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -376,7 +376,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap043() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445321), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445321), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -384,7 +384,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap044() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445338), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445338), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -392,7 +392,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap045() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445334), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445334), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -400,7 +400,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap046() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445370), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445370), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -408,7 +408,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap047() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445366), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445366), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -416,7 +416,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap048() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445382), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445382), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -424,7 +424,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap049() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445398), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445398), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -432,7 +432,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap050() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445414), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445414), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -440,7 +440,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap051() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356445430), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356445430), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -448,7 +448,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap052() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443905), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443905), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -456,7 +456,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap053() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443932), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443932), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -464,7 +464,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap054() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443927), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443927), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -472,7 +472,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap055() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443938), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443938), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -480,7 +480,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap056() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443965), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443965), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -488,7 +488,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap057() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443960), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443960), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -496,7 +496,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap058() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443998), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443998), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -504,7 +504,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap059() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444026), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444026), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -512,7 +512,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap060() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444040), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444040), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -520,7 +520,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap061() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444078), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444078), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -528,7 +528,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap062() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444085), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444085), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -536,7 +536,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap063() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444114), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444114), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -544,7 +544,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap064() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444145), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444145), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -552,7 +552,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap065() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443656), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443656), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -560,7 +560,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap066() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443690), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443690), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -568,7 +568,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap067() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443698), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443698), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -576,7 +576,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap068() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443740), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443740), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -584,7 +584,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap069() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443758), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443758), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -592,7 +592,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap070() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443763), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443763), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -600,7 +600,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap071() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443801), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443801), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -608,7 +608,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap072() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443824), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443824), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -616,7 +616,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap073() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443836), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443836), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -624,7 +624,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap074() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443842), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443842), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -632,7 +632,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap075() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443873), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443873), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -640,7 +640,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap076() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444428), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444428), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -648,7 +648,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap077() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444457), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444457), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -656,7 +656,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap078() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444479), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444479), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -664,7 +664,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap079() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444506), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444506), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -672,7 +672,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap080() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444519), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444519), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -680,7 +680,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap081() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444559), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444559), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -688,7 +688,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap082() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444592), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444592), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -696,7 +696,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap083() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444621), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444621), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -704,7 +704,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap084() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444629), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444629), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -712,7 +712,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap085() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444658), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444658), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -720,7 +720,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap086() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444186), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444186), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -728,7 +728,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap087() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444200), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444200), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -736,7 +736,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap088() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444240), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444240), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -744,7 +744,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap089() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444266), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444266), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -752,7 +752,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap090() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444298), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444298), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -760,7 +760,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap091() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444320), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444320), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -768,7 +768,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap092() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444348), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444348), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -776,7 +776,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap093() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444354), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444354), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -784,7 +784,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap094() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444394), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444394), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -792,7 +792,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap095() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356444408), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356444408), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -800,7 +800,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap096() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442912), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442912), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -808,7 +808,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap097() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442942), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442942), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -816,7 +816,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap098() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442950), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442950), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -824,7 +824,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap099() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442992), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442992), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -832,7 +832,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap100() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443024), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443024), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -840,7 +840,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap101() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443036), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443036), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -848,7 +848,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap102() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443052), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443052), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -856,7 +856,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap103() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443065), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443065), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -864,7 +864,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap104() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443086), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443086), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -872,7 +872,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap105() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443099), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443099), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -880,7 +880,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap106() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443115), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443115), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -888,7 +888,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap107() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443123), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443123), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -896,7 +896,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap108() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442627), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442627), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -904,7 +904,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap109() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442641), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442641), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -912,7 +912,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap110() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442661), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442661), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -920,7 +920,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap111() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442699), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442699), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -928,7 +928,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap112() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442692), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442692), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -936,7 +936,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap113() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442717), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442717), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -944,7 +944,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap114() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442710), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442710), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -952,7 +952,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap115() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442735), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442735), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -960,7 +960,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap116() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442728), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442728), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -968,7 +968,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap117() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442737), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442737), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -976,7 +976,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Icon similar to (Icon).
     /// </summary>
     internal static System.Drawing.Icon GetIcon() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442762), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442762), resourceCulture);
         return ((System.Drawing.Icon)(obj));
     }
     
@@ -984,7 +984,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap119() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442757), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442757), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -992,7 +992,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap120() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442774), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442774), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1000,7 +1000,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap121() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442788), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442788), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1008,7 +1008,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap122() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442802), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442802), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1016,7 +1016,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap123() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442832), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442832), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1024,7 +1024,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap124() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442835), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442835), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1032,7 +1032,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap125() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442851), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442851), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1040,7 +1040,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap126() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442867), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442867), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1048,7 +1048,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap127() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443395), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443395), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1056,7 +1056,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap128() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443414), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443414), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1064,7 +1064,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap129() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443430), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443430), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1072,7 +1072,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap130() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443446), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443446), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1080,7 +1080,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap131() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443462), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443462), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1088,7 +1088,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap132() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443500), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443500), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1096,7 +1096,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap133() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443519), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443519), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1104,7 +1104,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap134() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443522), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443522), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1112,7 +1112,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap135() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443541), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443541), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1120,7 +1120,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap136() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443560), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443560), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1128,7 +1128,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap137() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443576), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443576), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1136,7 +1136,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap138() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443592), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443592), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1144,7 +1144,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap139() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443608), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443608), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1152,7 +1152,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap140() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443641), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443641), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1160,7 +1160,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap141() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443138), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443138), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1168,7 +1168,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap142() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443155), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443155), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1176,7 +1176,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap143() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443171), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443171), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1184,7 +1184,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap144() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443198), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443198), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1192,7 +1192,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap145() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443209), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443209), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1200,7 +1200,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap146() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443202), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443202), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1208,7 +1208,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap147() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443227), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443227), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1216,7 +1216,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap148() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443220), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443220), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1224,7 +1224,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap149() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443245), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443245), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1232,7 +1232,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap150() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443238), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443238), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1240,7 +1240,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap151() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443263), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443263), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1248,7 +1248,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap152() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443256), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443256), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1256,7 +1256,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap153() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443267), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443267), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1264,7 +1264,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap154() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443283), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443283), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1272,7 +1272,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap155() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443299), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443299), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1280,7 +1280,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap156() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443315), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443315), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1288,7 +1288,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap157() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443331), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443331), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1296,7 +1296,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap158() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443349), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443349), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1304,7 +1304,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap159() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356443364), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356443364), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1312,7 +1312,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap160() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441869), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441869), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1320,7 +1320,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap161() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441902), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441902), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1328,7 +1328,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap162() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441908), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441908), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1336,7 +1336,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap163() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441938), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441938), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1344,7 +1344,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap164() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441977), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441977), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1352,7 +1352,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap165() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441992), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441992), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1360,7 +1360,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap166() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442031), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442031), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1368,7 +1368,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap167() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442062), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442062), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1376,7 +1376,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap168() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442065), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442065), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1384,7 +1384,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap169() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442082), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442082), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1392,7 +1392,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap170() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442097), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442097), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1400,7 +1400,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap171() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441602), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441602), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1408,7 +1408,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap172() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441632), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441632), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1416,7 +1416,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap173() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441641), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441641), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1424,7 +1424,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap174() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441657), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441657), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1432,7 +1432,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap175() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441673), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441673), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1440,7 +1440,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap176() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441691), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441691), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1448,7 +1448,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap177() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441701), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441701), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1456,7 +1456,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap178() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441720), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441720), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1464,7 +1464,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap179() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441760), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441760), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1472,7 +1472,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap180() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441764), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441764), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1480,7 +1480,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap181() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441801), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441801), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1488,7 +1488,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap182() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441821), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441821), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1496,7 +1496,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap183() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441837), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441837), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1504,7 +1504,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap184() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441846), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441846), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1512,7 +1512,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap185() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442393), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442393), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1520,7 +1520,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap186() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442403), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442403), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1528,7 +1528,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap187() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442442), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442442), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1536,7 +1536,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap188() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442450), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442450), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1544,7 +1544,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap189() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442490), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442490), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1552,7 +1552,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap190() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442509), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442509), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1560,7 +1560,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap191() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442502), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442502), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1568,7 +1568,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap192() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442520), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442520), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1576,7 +1576,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap193() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442560), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442560), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1584,7 +1584,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap194() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442586), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442586), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1592,7 +1592,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap195() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442606), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442606), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1600,7 +1600,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap196() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442616), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442616), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1608,7 +1608,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap197() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442137), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442137), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1616,7 +1616,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap198() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442153), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442153), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1624,7 +1624,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap199() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442169), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442169), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1632,7 +1632,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap200() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442164), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442164), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1640,7 +1640,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap201() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442178), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442178), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1648,7 +1648,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap202() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442194), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442194), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1656,7 +1656,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap203() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442223), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442223), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1664,7 +1664,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap204() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442234), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442234), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1672,7 +1672,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap205() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442244), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442244), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1680,7 +1680,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap206() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442286), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442286), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1688,14 +1688,14 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.IO.UnmanagedMemoryStream similar to System.IO.MemoryStream.
     /// </summary>
     internal static System.IO.UnmanagedMemoryStream GetStream207() {
-        return GetResourceManager().GetStream(ResourceNameResolver.bdp(-1356442304), resourceCulture);
+        return GetResourceManager().GetStream(ResourceNameResolver.Resolve(-1356442304), resourceCulture);
     }
     
     /// <summary>
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap208() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442308), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442308), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1703,7 +1703,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap209() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442350), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442350), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1711,7 +1711,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap210() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356442360), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356442360), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1719,7 +1719,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap211() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440859), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440859), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1727,7 +1727,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap212() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440873), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440873), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1735,7 +1735,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap213() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440894), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440894), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1743,7 +1743,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap214() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440899), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440899), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1751,7 +1751,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap215() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440939), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440939), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1759,7 +1759,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap216() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440947), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440947), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1767,7 +1767,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap217() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440989), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440989), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1775,7 +1775,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap218() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440999), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440999), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1783,7 +1783,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap219() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441038), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441038), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1791,7 +1791,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap220() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441045), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441045), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1799,7 +1799,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap221() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441085), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441085), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1807,7 +1807,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap222() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440582), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440582), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1815,7 +1815,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap223() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440618), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440618), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1823,7 +1823,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap224() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440633), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440633), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1831,7 +1831,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap225() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440632), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440632), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1839,7 +1839,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap226() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440669), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440669), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1847,7 +1847,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap227() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440688), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440688), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1855,7 +1855,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap228() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440692), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440692), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1863,7 +1863,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap229() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440708), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440708), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1871,7 +1871,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap230() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440723), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440723), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1879,7 +1879,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap231() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440741), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440741), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1887,7 +1887,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap232() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440759), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440759), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1895,7 +1895,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap233() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440796), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440796), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1903,7 +1903,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap234() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356446377), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356446377), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1911,14 +1911,14 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.IO.UnmanagedMemoryStream similar to System.IO.MemoryStream.
     /// </summary>
     internal static System.IO.UnmanagedMemoryStream GetStream236() {
-        return GetResourceManager().GetStream(ResourceNameResolver.bdp(-1356440814), resourceCulture);
+        return GetResourceManager().GetStream(ResourceNameResolver.Resolve(-1356440814), resourceCulture);
     }
     
     /// <summary>
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap237() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440828), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440828), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1926,7 +1926,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap238() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441357), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441357), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1934,7 +1934,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap239() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441367), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441367), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1942,7 +1942,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap240() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441383), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441383), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1950,7 +1950,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap241() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441424), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441424), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1958,7 +1958,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap242() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441440), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441440), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1966,7 +1966,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap243() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441448), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441448), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1974,7 +1974,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap244() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441463), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441463), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1982,7 +1982,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap245() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441502), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441502), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1990,7 +1990,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap246() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441529), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441529), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -1998,7 +1998,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap247() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441549), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441549), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2006,7 +2006,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap248() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441555), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441555), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2014,7 +2014,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap249() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441595), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441595), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2022,7 +2022,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap250() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441092), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441092), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2030,7 +2030,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap251() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441134), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441134), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2038,7 +2038,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap252() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441164), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441164), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2046,7 +2046,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap253() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441178), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441178), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2054,7 +2054,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap254() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441199), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441199), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2062,7 +2062,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap255() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441204), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441204), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2070,7 +2070,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap256() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441241), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441241), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2078,7 +2078,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap257() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441262), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441262), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2086,7 +2086,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap258() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441280), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441280), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2094,7 +2094,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap259() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441282), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441282), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2102,7 +2102,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap260() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441300), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441300), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2110,7 +2110,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap261() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356441318), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356441318), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2118,7 +2118,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap262() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439817), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439817), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2126,7 +2126,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap263() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439836), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439836), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2134,7 +2134,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap264() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439855), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439855), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2142,7 +2142,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap265() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439858), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439858), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2150,7 +2150,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap266() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439874), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439874), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2158,7 +2158,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap267() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439896), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439896), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2166,7 +2166,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap268() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439936), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439936), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2174,7 +2174,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap269() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439939), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439939), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2182,7 +2182,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap270() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439958), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439958), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2190,7 +2190,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap271() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439993), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439993), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2198,7 +2198,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap272() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440012), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440012), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2206,7 +2206,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap273() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440029), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440029), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2214,7 +2214,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap274() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356440036), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356440036), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2222,7 +2222,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap275() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439565), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439565), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2230,7 +2230,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap276() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439583), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439583), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2238,7 +2238,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap277() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439598), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439598), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2246,7 +2246,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap278() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439614), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439614), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
     
@@ -2254,7 +2254,7 @@ internal sealed class ImageResources {
     ///   Looks up a localized resource of type System.Drawing.Bitmap.
     /// </summary>
     internal static System.Drawing.Bitmap GetBitmap279() {
-        object obj = GetResourceManager().GetObject(ResourceNameResolver.bdp(-1356439630), resourceCulture);
+        object obj = GetResourceManager().GetObject(ResourceNameResolver.Resolve(-1356439630), resourceCulture);
         return ((System.Drawing.Bitmap)(obj));
     }
 }
