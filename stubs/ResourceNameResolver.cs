@@ -1,6 +1,6 @@
 // Stand-in: the program's own ResourceNameResolver, which gives the hidden names of its resources,
 // is not here. This one names each resource by its number's own digits, and the .resx files of
-// 002_part are keyed by those digits.
+// AppResources are keyed by those digits.
 using System.Globalization;
 
 /// <summary>
